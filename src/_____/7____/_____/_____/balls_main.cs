@@ -194,7 +194,7 @@ namespace balls
 
         public static void clash_bad_barrier()
         {
-            if ((ballY < badBarrierBottom + 40 && ballY > goodBarrierTop && ballX >= badBarrierLeft - 5 && ballX <= goodBarrierRight + 5) ||
+            if ((ballY < badBarrierBottom + 40 && ballY > badBarrierTop && ballX >= badBarrierLeft - 5 && ballX <= badBarrierRight + 5) ||
                 (ballY > badBarrierTop - 20 && ballY < badBarrierBottom && ballX >= badBarrierLeft - 5 && ballX <= badBarrierRight + 5))
             {
                 ballHitBadBarrier = true;
