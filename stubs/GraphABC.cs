@@ -37,16 +37,11 @@ namespace GraphABC
             shown.WaitOne();
         }
 
-        static void Show()
-        {
-            if (window != null) window.Invoke((MethodInvoker)window.Refresh);
-        }
-
         static void Draw(Action<Graphics> paint)
         {
             lock (sync)
                 using (var g = Graphics.FromImage(picture)) paint(g);
-            if (!locked) Show();
+            if (!locked) Redraw();
         }
 
         public static void SetWindowSize(int w, int h)
@@ -67,7 +62,7 @@ namespace GraphABC
 
         public static void Redraw()
         {
-            Show();
+            if (window != null) window.Invoke((MethodInvoker)window.Refresh);
         }
 
         public static void ClearWindow(Color c)
@@ -99,7 +94,7 @@ namespace GraphABC
                 Marshal.Copy(pixels, 0, data.Scan0, pixels.Length);
                 picture.UnlockBits(data);
             }
-            if (!locked) Show();
+            if (!locked) Redraw();
         }
 
         public static void SetFontSize(int size)
