@@ -15,9 +15,9 @@ public class BallsTests
     }
 
     [Fact]
-    public async Task MainAsksAgainPlaysTwoRoundsAndStopsAtN()
+    public async Task MainAsksAgainAfterAMissPlaysTwoRoundsAndStopsAtN()
     {
-        var input = new StringReader("abc\n-15\n200\nmaybe\nY\n-15\n200\nN\nleft\n");
+        var input = new StringReader("abc\n90\n15\n-15\n200\nmaybe\nY\n-15\n200\nN\nleft\n");
         Console.SetIn(input);
         var main = Task.Run(() => e.Program.Main());
         Assert.Same(main, await Task.WhenAny(main, Task.Delay(60000)));

@@ -164,6 +164,7 @@ namespace balls
                     PSys.Sleep(50);
                     velocityX *= 0.99;
                     velocityY *= 0.99;
+                    if (Math.Abs(velocityX * timeStep) < 0.5 && Math.Abs(velocityY * timeStep) < 0.5) break;
                 }
             }
         }
