@@ -31,7 +31,6 @@ namespace balls
 
         public static void RunGame()
         {
-            var t = true; var f = false;
             Graph.SetWindowSize(1000, 700);
             Graph.SetWindowPos(0, 0);
             Graph.FloodFill(1, 1, Graph.clMoneyGreen);
@@ -43,7 +42,7 @@ namespace balls
 
             while (true)
             {
-                if (ballHitBadBarrier == t)
+                if (ballHitBadBarrier)
                 {
                     Graph.ClearWindow(Graph.clMoneyGreen);
                     printtext(25, 200, "Вы проиграли!");
@@ -96,32 +95,32 @@ namespace balls
                         Graph.Redraw();
                         PSys.Read(ref corner);
                         PSys.Readln();
-                        fool_flag = f;
+                        fool_flag = false;
                     }
                     catch (Exception)
                     {
-                        fool_flag = t;
+                        fool_flag = true;
                     }
-                } while (fool_flag == t);
+                } while (fool_flag);
 
                 Graph.ClearWindow(Graph.clMoneyGreen);
 
                 do
                 {
-                    fool_flag1 = f;
+                    fool_flag1 = false;
                     try
                     {
                         printtext(170, 200, "Установите начальную скорость шара");
                         Graph.Redraw();
                         PSys.Read(ref initialSpeed);
                         PSys.Readln();
-                        fool_flag1 = f;
+                        fool_flag1 = false;
                     }
                     catch (Exception)
                     {
-                        fool_flag1 = t;
+                        fool_flag1 = true;
                     }
-                } while (fool_flag1 == t);
+                } while (fool_flag1);
 
                 timeStep = 0.05;
                 alfa = corner * Math.PI / 180;
