@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using Graph = GraphABC.GraphABC;
 using PSys = PABCSystem.PABCSystem;
 
@@ -236,8 +235,8 @@ namespace balls
             if (!modulesInitialized)
             {
                 modulesInitialized = true;
-                ((Dictionary<string, object>)PSys.__CONFIG__).Add("locale", (object)"ru");
-                ((Dictionary<string, object>)PSys.__CONFIG__).Add("full_locale", (object)"ru-RU");
+                PSys.__CONFIG__.Add("locale", "ru");
+                PSys.__CONFIG__.Add("full_locale", "ru-RU");
                 __RedirectIOMode.__RedirectIOMode.__InitModule__();
                 GraphABC.GraphABC.__InitModule__();
                 PABCSystem.PABCSystem.__InitModule__();
