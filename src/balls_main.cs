@@ -22,7 +22,7 @@ namespace balls
     [GameMarker]
     public class balls
     {
-        public static int ballX, ballY, corner, goodBarrierLeft, goodBarrierTop, goodBarrierRight, goodBarrierBottom, badBarrierLeft, badBarrierTop, badBarrierRight, badBarrierBottom, bad_yes;
+        public static int ballX, ballY, angle, goodBarrierLeft, goodBarrierTop, goodBarrierRight, goodBarrierBottom, badBarrierLeft, badBarrierTop, badBarrierRight, badBarrierBottom, bad_yes;
         public static double initialSpeed, SpareSpeed, velocityX, velocityY, timeStep, alfa;
         public static bool ballHitBadBarrier, fool_flag, fool_flag1;
         public static string userAnswer;
@@ -92,7 +92,7 @@ namespace balls
                     {
                         printtext(270, 200, "Введите значение угла");
                         Graph.Redraw();
-                        PSys.Read(ref corner);
+                        PSys.Read(ref angle);
                         PSys.Readln();
                         fool_flag = false;
                     }
@@ -122,7 +122,7 @@ namespace balls
                 } while (fool_flag1);
 
                 timeStep = 0.05;
-                alfa = corner * Math.PI / 180;
+                alfa = angle * Math.PI / 180;
                 velocityX = initialSpeed * PSys.Cos(alfa);
                 velocityY = initialSpeed * PSys.Sin(alfa);
                 ballX = 100;

@@ -21,7 +21,7 @@ public class BallsTests
         Console.SetIn(input);
         var main = Task.Run(() => e.Program.Main());
         Assert.Same(main, await Task.WhenAny(main, Task.Delay(60000)));
-        Assert.Equal(-15, B.corner);
+        Assert.Equal(-15, B.angle);
         Assert.Equal(200, B.initialSpeed);
         Assert.True(B.ballHitBadBarrier);
         Assert.Equal("N", B.userAnswer);
